@@ -16,7 +16,6 @@ using UpgradeWorld;
 using BepInEx.Bootstrap;
 using CreatureManager;
 using BepInEx.Logging;
-using Heightmap = Heightmap;
 using PrefabManager = ItemManager.PrefabManager;
 using CraftingTable = ItemManager.CraftingTable;
 using Range = CreatureManager.Range;
@@ -72,6 +71,8 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 		// Only one locking entry should exist. With it On, clients cannot edit synced values
 		// locally.
 		_ = ConfigSync.AddLockingConfigEntry(_serverConfigLocked);
+		_watcher = new FileSystemWatcher(BepInEx.Paths.ConfigPath, ConfigFileName) { EnableRaisingEvents = true };
+		_watcher.Changed += ReadConfigValues; _watcher.Created += ReadConfigValues; _watcher.Renamed += ReadConfigValues;
 		
 		
 		//Location particles VFX
@@ -1464,6 +1465,8 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 	/// Defaults to DateTime.MinValue, so the first change event always passes the delay check.
 	/// </summary>
 	private DateTime _lastReloadTime;
+
+	private FileSystemWatcher _watcher = null!;
 
 	private const long RELOAD_DELAY = 10000000;
 	private static ConfigEntry<Toggle> _serverConfigLocked = null!;

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Monstrum;
 
-public class SvaltStuff
+public static class SvaltStuff
 {
 	
 	/// <summary>
@@ -21,7 +21,7 @@ public class SvaltStuff
 		a();
 	}
 	
-	public static void SetAsSvaltDoor(GameObject go)
+	public static void SetAsSvaltDoor(this GameObject go)
 	{
 		go.AddComponent<SvaltDoorComponent>();
 	}
