@@ -7,7 +7,6 @@ namespace LocationManager
 {
 	public enum Rotation
 	{
-		Fixed,
 		Random
 	}
 

@@ -33,8 +33,7 @@ namespace BepInEx
 	{
 		public enum DependencyFlags
 		{
-			HardDependency = 1,
-			SoftDependency = 2
+			HardDependency = 1
 		}
 
 		public string DependencyGUID { get; }

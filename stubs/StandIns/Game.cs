@@ -32,7 +32,6 @@ public class Heightmap : MonoBehaviour
 	[Flags]
 	public enum Biome
 	{
-		None = 0,
 		Meadows = 1,
 		Swamp = 2,
 		Mountain = 4,
@@ -45,7 +44,6 @@ public class Heightmap : MonoBehaviour
 	public enum BiomeArea
 	{
 		Edge = 1,
-		Median = 2,
 		Everything = 3
 	}
 }
@@ -63,7 +61,6 @@ public class ItemDrop : MonoBehaviour
 
 		public enum ItemType
 		{
-			None,
 			Material,
 			Consumable
 		}
@@ -408,8 +405,7 @@ public class ZNet : MonoBehaviour
 		None,
 		Connecting,
 		Connected,
-		ErrorVersion,
-		ErrorDisconnected
+		ErrorVersion
 	}
 
 	public static ZNet instance;

@@ -218,14 +218,12 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time;
-		public static float deltaTime;
 		public static readonly List<Coroutine> m_coroutines = new();
 
-		/// <summary>Advances time by deltaTime, calls Start once and then Update on the behaviours of every active
+		/// <summary>Advances time by delta, calls Start once and then Update on the behaviours of every active
 		/// scene object, and resumes the coroutines whose wait is over.</summary>
 		public static void Frame(float delta)
 		{
-			deltaTime = delta;
 			time += delta;
 			foreach (MonoBehaviour b in GameObject.m_all.Where(g => !g.m_isAsset && g.activeInHierarchy)
 				         .SelectMany(g => g.m_components.OfType<MonoBehaviour>()).ToList())
@@ -258,10 +256,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
-		Return = 13,
-		Escape = 27,
-		Space = 32
+		None = 0
 	}
 
 	/// <summary>A placeholder bundle: a text file with one prefab a line, children indented by two spaces, and
