@@ -43,17 +43,11 @@ internal class ConfigSync
 internal abstract class CustomSyncedValueBase
 {
 	public object? LocalBaseValue;
-	public readonly string Identifier;
-	public readonly Type Type;
-	public readonly int Priority;
 	public bool localIsOwner = true;
 	public object? BoxedValue;
 
 	protected CustomSyncedValueBase(ConfigSync configSync, string identifier, Type type, int priority)
 	{
-		Identifier = identifier;
-		Type = type;
-		Priority = priority;
 		configSync.allCustomValues.Add(this);
 	}
 }

@@ -36,13 +36,8 @@ namespace BepInEx
 			HardDependency = 1
 		}
 
-		public string DependencyGUID { get; }
-		public DependencyFlags Flags { get; }
-
 		public BepInDependency(string DependencyGUID, DependencyFlags Flags = DependencyFlags.HardDependency)
 		{
-			this.DependencyGUID = DependencyGUID;
-			this.Flags = Flags;
 		}
 	}
 
@@ -78,9 +73,10 @@ namespace BepInEx.Bootstrap
 		{
 			foreach (string path in assemblyPaths)
 			{
-				foreach (Type type in Assembly.LoadFrom(path).GetTypes().Where(t => t.GetCustomAttribute<BepInPlugin>() != null))
+				foreach (Type type in Assembly.LoadFrom(path).GetTypes())
 				{
 					BepInPlugin info = type.GetCustomAttribute<BepInPlugin>();
+					if (info == null) continue;
 					Console.WriteLine($"[Info   :   BepInEx] Loading [{info.Name} {info.Version}]");
 					GameObject holder = new(type.FullName);
 					Plugins.Add((BaseUnityPlugin)holder.AddComponent(type));
@@ -168,9 +164,9 @@ namespace BepInEx.Configuration
 			{
 				string line = raw.Trim();
 				if (line.StartsWith("[") && line.EndsWith("]")) section = line.Substring(1, line.Length - 2);
-				else if (!line.StartsWith("#") && line.Contains('='))
+				else if (!line.StartsWith("#") && line.IndexOf('=') is int equals and >= 0)
 				{
-					values[(section, line.Substring(0, line.IndexOf('=')).Trim())] = line.Substring(line.IndexOf('=') + 1).Trim();
+					values[(section, line.Substring(0, equals).Trim())] = line.Substring(equals + 1).Trim();
 				}
 			}
 			return values;
@@ -232,9 +228,9 @@ namespace BepInEx.Configuration
 
 	public abstract class AcceptableValueBase
 	{
-		public Type ValueType { get; }
-
-		protected AcceptableValueBase(Type valueType) => ValueType = valueType;
+		protected AcceptableValueBase(Type valueType)
+		{
+		}
 
 		public abstract object Clamp(object value);
 		public abstract bool IsValid(object value);

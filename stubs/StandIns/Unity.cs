@@ -23,12 +23,12 @@ namespace UnityEngine
 		private static bool IsNull(Object o) => o is null || o.m_destroyed;
 
 		/// <summary>Copies the object with its children and components, then calls Awake on the copy.</summary>
-		public static T Instantiate<T>(T original) where T : Object
+		public static GameObject Instantiate(GameObject original)
 		{
-			GameObject copy = ((original as GameObject) ?? ((Component)(Object)original).gameObject).Copy(null);
+			GameObject copy = original.Copy(null);
 			copy.name += "(Clone)";
 			copy.Wake();
-			return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+			return copy;
 		}
 
 		/// <summary>Destroys at once, children first, calling OnDestroy on each component of a scene object.</summary>
@@ -87,7 +87,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => m_components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => m_components.FirstOrDefault(type.IsInstanceOfType);
 		public void SetActive(bool value) => activeSelf = value;
 
 		internal GameObject Copy(Transform parent)
