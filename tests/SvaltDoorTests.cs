@@ -103,6 +103,21 @@ public class SvaltDoorTests : IDisposable
 	}
 
 	[Fact]
+	public void WithoutALocalPlayerSvaltStillSpawnsAndDiesAndTheDoorsStay()
+	{
+		GameObject door = Door();
+		Player.m_localPlayer = null;
+		OfferingBowl bowl = Make("bowl").AddComponent<OfferingBowl>();
+		bowl.m_bossPrefab = PrefabManager.RegisterAssetBundle("monsters").LoadAsset<GameObject>("BossSvalt_TW");
+		bowl.SpawnBoss();
+		Character svalt = Make("BossSvalt_TW(Clone)").AddComponent<Character>();
+		svalt.OnDeath();
+		Time.Frame(10f);
+		Assert.True(svalt == null);
+		Assert.False(Sealed(door));
+	}
+
+	[Fact]
 	public void AClosedDoorOpensOnlyAfterMoreThan480GameSeconds()
 	{
 		GameObject door = Door();

@@ -85,6 +85,10 @@ public class VersionCheckTests : IDisposable
 		ClientSends("1.5.1");
 		Assert.Single(errorsReceived);
 		Assert.Empty(RpcHandlers.ValidatedPeers);
+
+		// The next connection no longer carries the version error.
+		net.OnNewConnection(peer);
+		Assert.Equal("", MonstrumPlugin.ConnectionError);
 	}
 
 	[Fact]

@@ -17,13 +17,14 @@ public static class RegisterAndCheckVersion
 	/// </summary>
 	private static void Prefix(ZNetPeer peer, ref ZNet __instance)
 	{
+		MonstrumPlugin.ConnectionError = "";
 		MonstrumPlugin.MonstrumLogger.LogDebug("Registering version RPC handler");
 		peer.m_rpc.Register("Monstrum_VersionCheck", new Action<ZRpc, ZPackage>(RpcHandlers.RPC_Monstrum_Version));
 
 		MonstrumPlugin.MonstrumLogger.LogDebug("Invoking version check");
 		ZPackage zpackage = new();
 		// This is the version string sent to the peer.
-		zpackage.Write("1.5.1");
+		zpackage.Write(MonstrumPlugin.ModVersion);
 		peer.m_rpc.Invoke("Monstrum_VersionCheck", zpackage);
 	}
 }

@@ -32,7 +32,7 @@ public static class SvaltStuff
 		[UsedImplicitly]
 		private static void Postfix(OfferingBowl __instance)
 		{
-			if (__instance.m_bossPrefab?.name == "BossSvalt_TW")
+			if (__instance.m_bossPrefab?.name == "BossSvalt_TW" && Player.m_localPlayer != null)
 			{
 				Player.m_localPlayer.StartCoroutine(Delay(() => SvaltDoorComponent.CloseALL(), 8f));
 			}
@@ -61,7 +61,7 @@ public static class SvaltStuff
 		[UsedImplicitly]
 		private static void Prefix(Character __instance)
 		{
-			if (Utils.GetPrefabName(__instance.gameObject) == "BossSvalt_TW")
+			if (Utils.GetPrefabName(__instance.gameObject) == "BossSvalt_TW" && Player.m_localPlayer != null)
 			{
 				// Doors reopen 8 seconds after the boss dies.
 				Player.m_localPlayer.StartCoroutine(Delay(() => SvaltDoorComponent.OpenALL(),8f));
