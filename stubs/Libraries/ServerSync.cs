@@ -19,7 +19,6 @@ internal class ConfigSync
 	public bool ModRequired;
 
 	public readonly List<OwnConfigEntryBase> allConfigs = new();
-	public readonly List<CustomSyncedValueBase> allCustomValues = new();
 	public OwnConfigEntryBase? lockedConfig;
 
 	public ConfigSync(string name) => Name = name;
@@ -48,6 +47,5 @@ internal abstract class CustomSyncedValueBase
 
 	protected CustomSyncedValueBase(ConfigSync configSync, string identifier, Type type, int priority)
 	{
-		configSync.allCustomValues.Add(this);
 	}
 }

@@ -239,9 +239,9 @@ public class Player : Humanoid
 
 public class MonsterAI : MonoBehaviour
 {
-	public Character m_targetCreature;
-
-	public void SetTarget(Character attacker) => m_targetCreature = attacker;
+	public void SetTarget(Character attacker)
+	{
+	}
 }
 
 public class OfferingBowl : MonoBehaviour
@@ -388,14 +388,9 @@ public class ZRpc
 
 public class ZNetPeer
 {
-	public ISocket m_socket;
 	public ZRpc m_rpc;
 
-	public ZNetPeer(ISocket socket)
-	{
-		m_socket = socket;
-		m_rpc = new ZRpc(socket);
-	}
+	public ZNetPeer(ISocket socket) => m_rpc = new ZRpc(socket);
 }
 
 public class ZNet : MonoBehaviour
@@ -403,30 +398,25 @@ public class ZNet : MonoBehaviour
 	public enum ConnectionStatus
 	{
 		None,
-		Connecting,
-		Connected,
 		ErrorVersion
 	}
 
 	public static ZNet instance;
 	public static ConnectionStatus m_connectionStatus;
 	public bool m_isServer;
-	public List<ZNetPeer> m_peers = new();
 
 	public void Awake() => instance = this;
 
 	public bool IsServer() => m_isServer;
 	public static ConnectionStatus GetConnectionStatus() => m_connectionStatus;
 
-	public void OnNewConnection(ZNetPeer peer)
-	{
-		m_peers.Add(peer);
-		peer.m_rpc.Register<int>("Error", RPC_Error);
-	}
+	public void OnNewConnection(ZNetPeer peer) => peer.m_rpc.Register<int>("Error", RPC_Error);
 
 	public void RPC_Error(ZRpc rpc, int error) => m_connectionStatus = (ConnectionStatus)error;
 
-	public void Disconnect(ZNetPeer peer) => m_peers.Remove(peer);
+	public void Disconnect(ZNetPeer peer)
+	{
+	}
 }
 
 public class FejdStartup : MonoBehaviour
@@ -438,7 +428,7 @@ public class FejdStartup : MonoBehaviour
 	public void ShowConnectError()
 	{
 		ZNet.ConnectionStatus status = ZNet.GetConnectionStatus();
-		if (status is ZNet.ConnectionStatus.None or ZNet.ConnectionStatus.Connecting or ZNet.ConnectionStatus.Connected) return;
+		if (status == ZNet.ConnectionStatus.None) return;
 		m_connectionFailedPanel.SetActive(true);
 		m_connectionFailedError.text = "$error_" + status.ToString().ToLowerInvariant();
 	}
