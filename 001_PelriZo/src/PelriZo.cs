@@ -32,7 +32,7 @@ namespace PelriZo
     }
 
     /// <summary>
-    /// 1. Global Safeguard: Prefix on Player.UpdateKnownRecipesList
+    /// Global Safeguard: Prefix on Player.UpdateKnownRecipesList
     /// Prunes null recipes and pieces before the original code runs.
     /// </summary>
     [HarmonyPatch(typeof(Player), "UpdateKnownRecipesList")]
@@ -57,7 +57,7 @@ namespace PelriZo
                 // left alone here.
                 if (__instance != null)
                 {
-                    Inventory inventory = ((Humanoid)__instance).GetInventory();
+                    Inventory inventory = __instance.GetInventory();
                     if (inventory != null)
                     {
                         List<PieceTable> tables = new List<PieceTable>();
@@ -85,7 +85,7 @@ namespace PelriZo
     }
 
     /// <summary>
-    /// 2. Piece Table Safeguard: Prefix on PieceTable.UpdateAvailable
+    /// Piece Table Safeguard: Prefix on PieceTable.UpdateAvailable
     /// </summary>
     [HarmonyPatch(typeof(PieceTable), "UpdateAvailable", new Type[] { typeof(HashSet<string>), typeof(Player), typeof(bool), typeof(bool) })]
     public static class Patch_PieceTable_UpdateAvailable
@@ -107,7 +107,7 @@ namespace PelriZo
     }
 
     /// <summary>
-    /// 3. Inventory Safeguard: Postfix on Inventory.GetAllPieceTables
+    /// Inventory Safeguard: Postfix on Inventory.GetAllPieceTables
     /// Prunes null pieces from recently retrieved tables to prevent downstream errors.
     /// </summary>
     [HarmonyPatch(typeof(Inventory), "GetAllPieceTables")]
@@ -185,7 +185,7 @@ namespace PelriZo
     }
 
     /// <summary>
-    /// 5. UI Safeguard: Prefix on InventoryGui.UpdateRecipeList
+    /// UI Safeguard: Prefix on InventoryGui.UpdateRecipeList
     /// </summary>
     [HarmonyPatch(typeof(InventoryGui), "UpdateRecipeList", new Type[] { typeof(List<Recipe>) })]
     public static class Patch_InventoryGui_UpdateRecipeList
