@@ -60,11 +60,11 @@ internal static class TwMountAttackPatch
 	{
 		// Only the local player's attacks are blocked. Creatures and other players attack as
 		// usual.
-		if ((Object)(object)__instance != (Object)(object)Player.m_localPlayer)
+		if (__instance != Player.m_localPlayer)
 		{
 			return true;
 		}
-		if (StartRidingMountPatch_Monstrum.RidingMountMonstrum && (object)Player.m_localPlayer.m_doodadController != null)
+		if (StartRidingMountPatch_Monstrum.RidingMountMonstrum && Player.m_localPlayer.m_doodadController != null)
 		{
 			return false;
 		}
@@ -87,7 +87,7 @@ internal static class TwPlayerUpdateDoodadControlsPatch
 {
 	private static void Postfix(Player __instance)
 	{
-		if ((object)__instance.m_doodadController == null || !__instance.m_doodadController.IsValid() || !StartRidingMountPatch_Monstrum.RidingMountMonstrum)
+		if (__instance.m_doodadController == null || !__instance.m_doodadController.IsValid() || !StartRidingMountPatch_Monstrum.RidingMountMonstrum)
 		{
 			return;
 		}
@@ -101,7 +101,7 @@ internal static class TwPlayerUpdateDoodadControlsPatch
 		}
 		// Holding Jump dismounts. Use only dismounts outside the radial menu and when not hovering
 		// a saddle.
-		bool wantStopRiding = ZInput.GetButton("Jump") || ZInput.GetButtonDown("JoyJump") || (ZInput.GetButtonDown("Use") || ZInput.GetButtonDown("JoyUse")) && !Hud.InRadial() && (Object)__instance.m_hovering?.GetComponent<Sadle>() == (Object)null;
+		bool wantStopRiding = ZInput.GetButton("Jump") || ZInput.GetButtonDown("JoyJump") || (ZInput.GetButtonDown("Use") || ZInput.GetButtonDown("JoyUse")) && !Hud.InRadial() && __instance.m_hovering?.GetComponent<Sadle>() == null;
 		if (wantStopRiding)
 		{
 			__instance.CustomAttachStop();
