@@ -15,10 +15,10 @@ public static class SvaltStuff
 	/// Runs the action after the delay in seconds. It is started on the local player, so it stops
 	/// if that object is destroyed or disabled.
 	/// </summary>
-	private static IEnumerator Delay(Action a, float delay)
+	private static IEnumerator Delay(Action action, float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		a();
+		action();
 	}
 	
 	public static void SetAsSvaltDoor(this GameObject go)
@@ -40,7 +40,7 @@ public static class SvaltStuff
 	}
 
 	[HarmonyPatch(typeof(MonsterAI), nameof(MonsterAI.SetTarget))]
-	private static class MonsterAI_SetAlerted_Patch
+	private static class MonsterAI_SetTarget_Patch
 	{
 		[UsedImplicitly]
 		private static void Postfix(MonsterAI __instance, Character attacker)
@@ -116,12 +116,12 @@ public static class SvaltStuff
 		private void OnDestroy() => ALL.Remove(this);
 		
 
-		private void RPC_Open(long a)
+		private void RPC_Open(long sender)
 		{
 			if (znv.IsOwner()) IsOpened = true;
 			OpenGO.SetActive(false);
 		}
-		private void RPC_Close(long a)
+		private void RPC_Close(long sender)
 		{
 			if (znv.IsOwner())
 			{
