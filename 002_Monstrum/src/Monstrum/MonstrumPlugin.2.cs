@@ -135,7 +135,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 		new Item("monsters", "RottingElkMeat_TW");
 		// ---------------------------------------------
-		Item item63 = new("monsters", "SaddleBoar_TW")
+		new Item("monsters", "SaddleBoar_TW")
 		{
 			Crafting = { { CraftingTable.Workbench, 3 } },
 			RequiredItems = { { "RazorbackLeather_TW", 12 }, { "RazorbackTusk_TW", 4 }, { "TrophyRazorback_TW", 1 } }
@@ -143,7 +143,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 		// ---------------------------------------------
 
-		Item item64 = new("monsters", "SaddleBear_TW")
+		new Item("monsters", "SaddleBear_TW")
 		{
 			Crafting = { { CraftingTable.Workbench, 3 } },
 			RequiredItems = { { "BlackBearPelt_TW", 6 }, { "TrollBone_TW", 2 }, { "TrophyBlackBear_TW", 1 } }
@@ -151,7 +151,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 		// ---------------------------------------------
 
-		Item item65 = new("monsters", "SaddleProwler_TW")
+		new Item("monsters", "SaddleProwler_TW")
 		{
 			Crafting = { { CraftingTable.Workbench, 4 } },
 			RequiredItems = { { "ProwlerFang_TW", 4 }, { "LoxPelt", 4 }, { "TrophyProwler_TW", 1 } }
@@ -165,7 +165,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 		// same prefab. Adding the same raw prefab to one map twice would throw.
 		smallfastracks.Add(foxRaw.Prefab, cookedFox.Prefab);
 		fastracks.Add(foxRaw.Prefab, cookedFox.Prefab);
-		Item item66 = new("monsters", "FoxJerky_TW")
+		new Item("monsters", "FoxJerky_TW")
 		{
 			Crafting = { { CraftingTable.Cauldron, 1 } },
 			RequiredItems = { { "FoxMeat_TW", 1 }, { "Honey", 1 } },
@@ -178,7 +178,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 		Item cookedBear = new("monsters", "CookedBearSteak_TW");
 		smallfastracks.Add(bearRaw.Prefab, cookedBear.Prefab);
 		fastracks.Add(bearRaw.Prefab, cookedBear.Prefab);
-		Item item67 = new("monsters", "BearJerky_TW")
+		new Item("monsters", "BearJerky_TW")
 		{
 			Crafting = { { CraftingTable.Cauldron, 1 } },
 			RequiredItems = { { "BearSteak_TW", 1 }, { "Honey", 1 } },
@@ -187,7 +187,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 		// A single craft consumes one each of four meats and yields 3 grills. Example: 4 inputs
 		// give 3 outputs.
-		Item item68 = new("monsters", "MixedGrill_TW")
+		new Item("monsters", "MixedGrill_TW")
 		{
 			Crafting = { { CraftingTable.Cauldron, 2 } },
 			RequiredItems =
@@ -833,7 +833,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 		grizzlybear.Drops["TrophyGrizzlyBear_TW"].DropChance = 20f;
 		grizzlybear.Drops["TrophyGrizzlyBear_TW"].MultiplyDropByLevel = false;
 
-		Creature.Spawner grizzslyBearSpawn = new(grizzlybear)
+		Creature.Spawner grizzlyBearSpawn = new(grizzlybear)
 		{
 			Biome = Heightmap.Biome.Mountain,
 			GroupSize = new Range(1, 1),
@@ -931,7 +931,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 		// Ocean spawns only between 3500 and 7500 units from the world centre, with a 1% chance
 		// checked every 2000 seconds, so sharks are rare.
-		Creature.Spawner sharkpring = new(shark)
+		Creature.Spawner sharkSpawn = new(shark)
 		{
 			SpawnDistanceFromCenter = new Range(3500f, 7500f),
 			Biome = Heightmap.Biome.Ocean,
@@ -1357,8 +1357,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 		PrefabManager.RegisterPrefab("monsters", "Pickable_ForestCryptRemains_04_TW");
 		// PatchAll runs last so every prefab and item exists before any patch, including the
 		// consume patch, can act on them.
-		Assembly assembly = Assembly.GetExecutingAssembly();
-		_harmony.PatchAll(assembly);
+		_harmony.PatchAll(Assembly.GetExecutingAssembly());
     }
 
     public void Start()
@@ -1437,10 +1436,8 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 	private void ReadConfigValues(object sender, FileSystemEventArgs e)
 	{
 		DateTime now = DateTime.Now;
-		// DateTime ticks are 100 ns each, so the RELOAD_DELAY of 10,000,000 ticks equals one
-		// second.
-		long num = now.Ticks - _lastReloadTime.Ticks;
-		if (!File.Exists(ConfigFileFullPath) || num < RELOAD_DELAY)
+		long elapsedTicks = now.Ticks - _lastReloadTime.Ticks;
+		if (!File.Exists(ConfigFileFullPath) || elapsedTicks < RELOAD_DELAY)
 		{
 			return;
 		}
@@ -1468,7 +1465,7 @@ public partial class MonstrumPlugin : BaseUnityPlugin
 
 	private FileSystemWatcher _watcher = null!;
 
-	private const long RELOAD_DELAY = 10000000;
+	private const long RELOAD_DELAY = TimeSpan.TicksPerSecond;
 	private static ConfigEntry<Toggle> _serverConfigLocked = null!;
     
 }
